@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class RandomSprite : MonoBehaviour{
+	public string[] malariaSprites;
+	public string[] tuberSprites;
+
+    private Sprite Sprites;
+
+    /// <summary>
+    /// The level picks the background by modulo, so for example level 7 with 3 malaria sprites uses
+    /// index 1. An empty array for the current game type throws a divide-by-zero.
+    /// </summary>
+    void Start() {
+ 		string sprites;
+ 		int levelOfTheGame = Camera.main.GetComponent<GUIController>().level;
+		if(Camera.main.GetComponent<GUIController>().typeOfGame == "M"){
+			sprites = malariaSprites[levelOfTheGame%malariaSprites.Length];
+		}else{
+			sprites = tuberSprites[levelOfTheGame%tuberSprites.Length];
+		}
+		print(sprites);
+		print(Camera.main.GetComponent<GUIController>().typeOfGame);
+	    // The sprite must sit under Resources/Imagenes with this exact name, otherwise the cast
+	    // gives null and the renderer shows nothing.
+	    GetComponent<SpriteRenderer>().sprite = Resources.Load("Imagenes/"+sprites, typeof(Sprite)) as Sprite;
+    }
+}
