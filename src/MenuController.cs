@@ -193,7 +193,7 @@ public class MenuController : MonoBehaviour
 		// the first one shown.
 		todo = escenarioSettings.GetComponentsInChildren<Transform>();
 		
-		int numLayers = 256;
+		int numLayers = 8;
 		
 		foreach(Transform uu in todo){
 			if(uu.gameObject.layer == numLayers){

@@ -145,7 +145,7 @@ public class PlayerController : MonoBehaviour {
 		removePieMenu = false;
 		iconPieMenuSize =new Vector3(1,1,1) * (float)Screen.height / iconPieMenuSizeProportion;
 		offsetPieMenu =new Vector3(1,1,1) * (float)Screen.height / offsetProportion;
-		posBotones2 = new GameObject[skillMax];
+		posBotones2 = new GameObject[skillMax + 1];
 		posBotones2[0] = botonGrupo1;
 		posBotones2[1] = botonGrupo2_4;
 		posBotones2[2] = botonGrupo5_10;

@@ -42,7 +42,7 @@ public class WWWCalls : MonoBehaviour{
 		aspectoRatio_picture = 1;
 	}
 	public void devolverMensaje(){
-
+		StartCoroutine("coroutineDevolverMensaje");
 	}
 
 	public void mandarScore(string name, string email, string team){
@@ -333,7 +333,7 @@ public class WWWCalls : MonoBehaviour{
 		}else{
 			if(mascaraUrl == "EDU"){
 				TextAsset mascara2 = EDU_assetbundle.GetComponent<CachingLoad>().masksEDU[edu_cont4samples];
-				edu_cont4samples++;
+				edu_cont4samples = (edu_cont4samples + 1) % EDU_assetbundle.GetComponent<CachingLoad>().masksEDU.Length;
 				
 				playerController.Analizar(mascara2.text);
 			}else{

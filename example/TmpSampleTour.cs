@@ -1,0 +1,1 @@
+public static partial class Scenes { public static void SampleTour() { } }
