@@ -148,6 +148,7 @@ public static class Program
 				case Renderer x when x.sharedMaterial != null:
 					Material mat = x.sharedMaterial;
 					s += " material " + mat.name + (mat.color.a != 1 ? " alpha " + mat.color.a.ToString("0.##") : "");
+					if (mat.color.r != 1 || mat.color.g != 1 || mat.color.b != 1) s += " color " + string.Join(",", new[] { mat.color.r, mat.color.g, mat.color.b }.Select(f => f.ToString("0.##")));
 					if (mat.mainTexture is Texture2D tex) s += " texture " + tex.name + " " + tex.width + "x" + tex.height + (tex.drawnPixels > 0 ? " drawn " + tex.drawnPixels + "px" : "");
 					break;
 				case Button x: s += x.interactable ? " button" : " button (not interactable)"; break;

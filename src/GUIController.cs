@@ -84,12 +84,17 @@ public class GUIController : MonoBehaviour {
 		if (!version_correcta) {
 			return;
 		}
+		// The icons go with the holders that PlayerController made for them under the plane.
 		foreach (GameObject icono in GameObject.FindGameObjectsWithTag("Parasitos")) {
-			Destroy(icono);
+			Destroy(icono.transform.parent == plano.transform ? icono : icono.transform.parent.gameObject);
 		}
 		loading_screen.SetActive(true);
 		boton_OK.gameObject.SetActive(false);
 		playerController.showPieMenu = false;
+		// A round that timed out while zoomed in leaves AUTO_move set, which would block every tap.
+		playerController.AUTO_move = false;
+		// Unknown samples load no mask, so the last round's taps must not be sent again with them.
+		playerController.puntosParasitos = new ArrayList();
 
 		playerController.esTutorial = primeraVez == 1;
 		playerController.esEDU = !playerController.esTutorial && PlayerPrefs.GetInt("EDU", 0) == 1;

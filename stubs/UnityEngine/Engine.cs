@@ -65,8 +65,13 @@ namespace UnityEngine
 			return g;
 		}
 
-		internal static MethodInfo Method(Type t, string name) =>
-			t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		internal static MethodInfo Method(Type t, string name)
+		{
+			if (!methods.TryGetValue((t, name), out MethodInfo m))
+				methods[(t, name)] = m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			return m;
+		}
 
 		static void Message(Component c, string name)
 		{
@@ -213,7 +218,8 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Input.NextFrame();
 			List<Component> live() => objects.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.components).Where(c => c.awoken && !c.destroyed).ToList();
-			foreach (Component c in live().Where(c => !c.started)) { c.started = true; Message(c, "Start"); }
+			// An object switched off by an earlier Start of this frame waits for its own Start until it is on again.
+			foreach (Component c in live().Where(c => !c.started && c.gameObject.activeInHierarchy)) { c.started = true; Message(c, "Start"); }
 			foreach (Component c in live().Where(c => c.started)) Message(c, "Update");
 			Tweens?.Invoke();
 			foreach (Coroutine c in coroutines.ToList())

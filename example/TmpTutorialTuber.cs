@@ -1,1 +1,0 @@
-public static partial class Scenes { public static void TutorialTuber() { } }
