@@ -6,6 +6,11 @@ using Xunit;
 public class SceneTests
 {
 	static float Number(string text, string pattern) => float.Parse(Regex.Match(text, pattern).Groups[1].Value, CultureInfo.InvariantCulture);
+	static float Angle(string shown, string name)
+	{
+		float a = Regex.IsMatch(shown, name + " pos .* rot ") ? Number(shown, name + " pos .* rot \\(0, 0, ([\\d.]+)") : 0;
+		return a > 180 ? a - 360 : a;
+	}
 
 	[Fact]
 	public void GalleryShowsTheLettersImagesByDistanceAndGoesBack()
@@ -17,8 +22,8 @@ public class SceneTests
 		Assert.Matches("galeriaM_2 pos \\(1440, 540, 0\\)( rot .*)? scale \\(0.75, 0.75, 1\\)", m.Of("show"));
 		Assert.Matches("galeriaM_3 pos \\(1920, 540, 0\\)( rot .*)? scale \\(0.5, 0.5, 1\\)", m.Of("show"));
 		// The random tilt, -10 to 9 degrees, counts half at a quarter screen away and fully from half a screen.
-		Assert.InRange(Number(m.Of("show"), "galeriaM_2 .* rot \\(0, 0, ([\\d.]+)") is float a2 && a2 > 180 ? a2 - 360 : a2, -5, 4.5f);
-		Assert.InRange(Number(m.Of("show"), "galeriaM_3 .* rot \\(0, 0, ([\\d.]+)") is float a3 && a3 > 180 ? a3 - 360 : a3, -10, 9);
+		Assert.InRange(Angle(m.Of("show"), "galeriaM_2"), -5, 4.5f);
+		Assert.InRange(Angle(m.Of("show"), "galeriaM_3"), -10, 9);
 		Assert.DoesNotContain("galeriaT", m.Of("show"));
 		Assert.Contains("etiqueta pos (960, 120, 0) text \"Sometimes it cannot be told\"", m.Of("show"));
 		Assert.Contains("scene loaded: MenuPrincipal", m.Of("wait 0.1"));
