@@ -187,6 +187,12 @@ public class MenuController : MonoBehaviour
 
 		comprobarDiasConsecutivos();
 
+		// Play stays hidden until the first part of the tutorial has been seen. It is hidden
+		// before the cells are gathered, so changing screens does not show it.
+		if(PlayerPrefs.GetInt("primeraParteTutorialVisto", 0)==0){
+			play.SetActive(false);
+		}
+
 		Transform[] todo;
 
 		// Settings and about cells start hidden. Main menu cells stay active because screen 1 is
@@ -257,11 +263,6 @@ public class MenuController : MonoBehaviour
 			urlGDPR = "http://cellgame-m.example/es/gdpr_es/";
 		}else{
 			urlGDPR = "http://cellgame-m.example/en/gdpr_en/";
-		}
-
-		// Play stays hidden until the first part of the tutorial has been seen.
-		if(PlayerPrefs.GetInt("primeraParteTutorialVisto", 0)==0){
-			play.SetActive(false);
 		}
 	}
 	

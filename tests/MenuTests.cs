@@ -27,7 +27,7 @@ public class MenuTests
 	[Fact]
 	public void MenuIsSetUpForTheLetter()
 	{
-		string m = Play.Run("M", "wait 1.5", "show", "wait 3", "show \"Swipe hint\"");
+		string m = Play.Run("M", "wait 1.5", "show", "wait 3", "show \"Swipe hint\"", "swipe right", "wait 1", "swipe left", "wait 1", "show Play");
 		string first = First(m, "show");
 		Assert.Contains("analytics view: M-Main Menu", m);
 		Assert.Contains("Firebase: dependencies Available", m);
@@ -40,6 +40,7 @@ public class MenuTests
 		Assert.DoesNotContain("celulaPlay", first);
 		Assert.Matches("Swipe hint .* alpha 0\\.[1-9]", first);
 		Assert.Matches("Swipe hint .* alpha 0\n", m.After("show \"Swipe"));
+		Assert.Contains("Play (inactive)", m.After("show Play"));
 
 		string t = Play.Run("T Spanish", "wait 1.5", "show", "swipe right", "wait 1", "show About");
 		first = First(t, "show");
