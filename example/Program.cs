@@ -138,7 +138,7 @@ public static class Program
 		string s = indent + g.name + (g.activeInHierarchy ? "" : " (inactive)") + (g.tag != "Untagged" ? " [" + g.tag + "]" : "") + " pos " + t.position;
 		if (t.eulerAngles != Vector3.zero) s += " rot " + t.eulerAngles;
 		if (t.lossyScale != Vector3.one) s += " scale " + t.lossyScale;
-		foreach (Component c in g.GetComponentsInChildren<Component>().Where(c => c.gameObject == g))
+		foreach (Component c in g.GetComponents<Component>())
 			switch (c)
 			{
 				case Text x: s += " text \"" + x.text + "\" alpha " + Alpha(x); break;
