@@ -113,15 +113,13 @@ namespace UnityEngine
 		internal Dictionary<(int, int), Color> pixels = new Dictionary<(int, int), Color>();
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[(x, y)] = c; }
-		public void Apply() { }
 		/// <summary>How many pixels have been drawn on it, for the host's listing.</summary>
 		public int drawnPixels => pixels.Count;
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture.name };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
 	}
 
 	public class TextAsset : Object
@@ -140,7 +138,7 @@ namespace UnityEngine
 		public void Stop() => Engine.Say("sound: stop");
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	/// <summary>Keeps a velocity that forces change and the frame moves; nothing collides.</summary>
 	public class Rigidbody : Component
@@ -151,9 +149,7 @@ namespace UnityEngine
 		public void AddForce(float x, float y, float z, ForceMode mode)
 		{
 			if (isKinematic) return;
-			float k = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? 1 : Time.fixedDeltaTime;
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse) k /= mass;
-			velocity += new Vector3(x, y, z) * k;
+			velocity += new Vector3(x, y, z) * ((mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime) / mass);
 		}
 		internal void Step(float dt)
 		{

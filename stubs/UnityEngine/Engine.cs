@@ -202,7 +202,6 @@ namespace UnityEngine
 				return;
 			}
 			Say("scene loaded: " + scene);
-			SceneManager.loadedScene = scene;
 			int first = objects.Count;
 			building = true;
 			try { build(); }
@@ -277,7 +276,6 @@ namespace UnityEngine
 
 		/// <summary>The host's input for the coming frames, one entry a frame.</summary>
 		public static void Queue(Touch? touch, KeyCode k = KeyCode.None) => queued.Enqueue((touch, k));
-		public static bool Pending => queued.Count > 0;
 
 		internal static void NextFrame()
 		{
@@ -352,8 +350,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		internal static string loadedScene;
 		public static void Add(string name, Action build) => scenes[name] = build;
-		public static string activeSceneName => loadedScene;
 	}
 }
