@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public static bool Quitting;
 		/// <summary>HOTween's frame: once a frame, after the scripts' Update.</summary>
 		public static event Action Tweens;
-		public static TextWriter Output = Console.Out;
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
@@ -48,9 +46,9 @@ namespace UnityEngine
 		{
 			lock (sayLock)
 			{
-				if (lastLine != null) Output.WriteLine(repeats > 1 ? lastLine + " (x" + repeats + ")" : lastLine);
+				if (lastLine != null) Console.WriteLine(repeats > 1 ? lastLine + " (x" + repeats + ")" : lastLine);
 				lastLine = null;
-				Output.Flush();
+				Console.Out.Flush();
 			}
 		}
 
