@@ -37,6 +37,7 @@ public static partial class Scenes
 			Build.With<MeshRenderer>(Build.Obj(name, cell, cell.transform.position.x, cell.transform.position.y, -0.5f), r => r.sharedMaterial = mat).gameObject;
 
 		GameObject platform = mc.plataforma = Build.Obj("Platform", null, 0, 0, 1);
+		platform.transform.eulerAngles = new Vector3(0, 90, 0); // the angle of screen 1, where the menu starts
 		GameObject settings = mc.escenarioSettings = Build.Obj("Settings", platform, 0, 0, 0);
 		GameObject main = mc.escenarioMainMenu = Build.Obj("Main menu", platform, 0, 0, 0);
 		GameObject about = mc.escenarioAbout = Build.Obj("About", platform, 0, 0, 0);

@@ -103,7 +103,7 @@ public class CachingLoad : MonoBehaviour
 			{
 						if(showProgress)
 						{
-			
+									porcentajeLoading.text = (int)(getProgressDownloading() * 100) + "%";
 						}
 			}
 			
@@ -297,7 +297,7 @@ public class CachingLoad : MonoBehaviour
 						print ("diplay errrorrrrrrrr");
 
 						downloading = false;
-
+						showProgress = false;
 
 						
 						//si esta desplegada la ventana... 

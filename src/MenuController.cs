@@ -619,6 +619,7 @@ public class MenuController : MonoBehaviour
 				if(thereIsInternet || PlayerPrefs.GetInt("EDU",0)==1){
 							Application.LoadLevel("malariaspot1");
 				}else{
+						cargando.gameObject.SetActive(false);
 						StartCoroutine("showNoInternetMsgCourotine");
 				}
 			}));

@@ -676,8 +676,8 @@ public class PlayerController : MonoBehaviour {
 					indexEncontrado = index;
 					min = dist;
 					// The returned circle carries the click position, not the stored centre,
-					// together with the count of the nearest match.
-					ret = new Circulo (coordinatesMouseClick.x, coordinatesMouseClick.y, -1, ((Circulo)parasitos [index]).numParasites);
+					// together with the radius and the count of the nearest match.
+					ret = new Circulo (coordinatesMouseClick.x, coordinatesMouseClick.y, ((Circulo)parasitos [index]).radio, ((Circulo)parasitos [index]).numParasites);
 				}
 			}
 		}

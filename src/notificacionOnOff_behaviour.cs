@@ -17,9 +17,11 @@ public class notificacionOnOff_behaviour : MonoBehaviour {
 		if(on == true){
 			on = false;
 			plano.GetComponent<Renderer>().material = matOff;
+			PlayerPrefs.SetInt ("notifications", 0);
 		} else {
 			on = true;
 			plano.GetComponent<Renderer>().material = matOn;
+			PlayerPrefs.SetInt ("notifications", 1);
 		}
 	}
 }

@@ -172,7 +172,7 @@ public class GameTests
 	public void TuberculosisHitsDrawReferenceCirclesAndTheBackgroundFollowsTheLevel()
 	{
 		string o = Tuber.Value;
-		Assert.Contains("CirculoReferencia(Clone) [Parasitos] pos (-3, 1.25, 1)", o.Split("> call")[0]);
+		Assert.Contains("CirculoReferencia(Clone) [Parasitos] pos (-3, 1.25, 1) scale (1.5, 1.5, 1.5)", o.Split("> call")[0]);
 		Assert.Contains("log: fondo_tuber_0", o.Split("> tap")[0]);
 		Assert.Contains("Fondo pos (0, 0, 20) sprite fondo_tuber_1", o.After("show"));
 	}

@@ -116,20 +116,22 @@ public class MenuTests
 	public void TogglesSwitchAndTheSongIsRemembered()
 	{
 		string o = Play.Run("M", "wait 1.5", "swipe left", "wait 1", "tap Sound", "tap Notifications", "tap Music", "wait 2", "show Settings", "prefs",
-			"tap \"Music +\"", "wait 0.5", "press \"Left arrow\"", "wait 1", "swipe left", "wait 1", "tap Sound", "tap Notifications", "prefs",
-			"load MenuPrincipal", "wait 0.5", "swipe left", "wait 1", "show Music", "tap Music");
-		string on = Seg(o, "show Settings");
+			"tap \"Music +\"", "wait 0.5", "press \"Left arrow\"", "wait 1", "swipe left", "wait 1", "tap Sound", "prefs",
+			"load MenuPrincipal", "wait 0.5", "swipe left", "wait 1", "show Settings", "tap Music");
+		string on = First(o, "show Settings");
 		Assert.Matches("Sound icon .* material sound_off", on);
 		Assert.Matches("Notifications icon .* material notifications_off", on);
 		Assert.Matches("Plus icon .* material plus", on);
 		Assert.Matches("Minus icon .* material minus", on);
 		Assert.Contains("pref volumen = 0", First(o, "prefs"));
+		Assert.Contains("pref notifications = 0", First(o, "prefs"));
 		Assert.Contains("sound: song1 (volume 1)", Seg(o, "tap \"Music +"));
 		Assert.Contains("sound: revolver1 (volume 0)", Seg(o, "press \"Left"));
 		Assert.Contains("sound: stop", o.After("press").Split("> tap")[0]);
 		Assert.Contains("pref volumen = 1", o.After("prefs"));
 		Assert.Contains("pref song = 1", o.After("prefs"));
-		Assert.Matches("Music icon .* material music_on", o.After("show Music"));
+		Assert.Matches("Music icon .* material music_on", Seg(o, "show Settings"));
+		Assert.Matches("Notifications icon .* material notifications_off", Seg(o, "show Settings"));
 		Assert.Contains("sound: song1 (volume 1)", o.After("tap Music"));
 	}
 
@@ -146,10 +148,11 @@ public class MenuTests
 	public void EduDownloadsItsSamplesAndSwitchesOff()
 	{
 		string o = Play.Run("M", "wait 1.5", "swipe left", "wait 1", "tap EDU", "wait 0.3", "show \"EDU window\"", "press \"EDU accept\"", "show \"EDU downloading\"",
-			"wait 0.1", "show \"EDU done\"", "wait 1", "show EDU", "prefs", "tap EDU", "show \"EDU icon\"", "prefs",
+			"wait 0.5", "show \"EDU progress\"", "wait 0.6", "show \"EDU done\"", "wait 1", "show EDU", "prefs", "tap EDU", "show \"EDU icon\"", "prefs",
 			"tap EDU", "wait 0.3", "internet off", "press \"EDU accept\"", "wait 0.1");
 		Assert.Contains("EDU info pos (960, 620, 0) text \"EDU mode downloads", Seg(o, "show \"EDU window"));
 		Assert.Contains("EDU downloading pos (960, 620, 0) text \"Downloading samples...\"", Seg(o, "show \"EDU downloading"));
+		Assert.Matches("EDU progress pos .* text \"[1-9][0-9]%\"", Seg(o, "show \"EDU progress"));
 		Assert.Contains("EDU done pos (960, 620, 0) text \"Done! EDU mode is on.\"", Seg(o, "show \"EDU done"));
 		Assert.Matches("EDU icon .* material edu_on", Seg(o, "show EDU"));
 		Assert.Contains("pref EDU = 1", First(o, "prefs"));
@@ -165,7 +168,7 @@ public class MenuTests
 	{
 		string o = Play.Run("T", "wait 1.5", "swipe left", "wait 1", "internet off", "tap EDU", "wait 0.3", "show", "wait 3", "show \"Label T\"",
 			"internet on", "tap EDU", "wait 0.3", "internet off", "press \"EDU accept\"", "wait 0.1", "show \"EDU progress\"", "wait 1.5", "show \"EDU window\"", "wait 1.5", "show \"EDU window\"",
-			"internet on", "press \"EDU accept\"", "wait 1.2", "show EDU");
+			"internet on", "press \"EDU accept\"", "wait 2.2", "show EDU");
 		Assert.Contains("GUI label: You need internet for this, please try late", First(o, "show"));
 		Assert.DoesNotContain("EDU window", First(o, "show"));
 		Assert.DoesNotContain("GUI label", Seg(o, "show \"Label T"));
@@ -195,6 +198,7 @@ public class MenuTests
 		Assert.DoesNotContain("scene loaded", o.Substring(o.IndexOf("> internet off")).Split("> internet on")[0]);
 		Assert.Contains("GUI label: You need internet for this, please try late", Seg(o, "show \"Label M\""));
 		Assert.DoesNotContain("GUI label", Seg(o, "show Loading"));
+		Assert.Contains("Loading (inactive)", Seg(o, "show Loading"));
 		Assert.Contains("scene loaded: malariaspot1", o.After("internet on").Split("> load")[0]);
 		Assert.Contains("scene loaded: malariaspot1", o.After("tap Play"));
 		Assert.Contains("texture M_EDU0 300x200", o.After("show Plane"));

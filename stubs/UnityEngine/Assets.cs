@@ -61,17 +61,19 @@ namespace UnityEngine
 	{
 		readonly string url;
 		readonly int createdFrame, version = -1;
+		readonly float createdTime = Time.time, seconds;
 		bool finished;
 		string _error;
 		byte[] data;
 		AssetBundle bundle;
 
 		public WWW(string url) { this.url = url; createdFrame = Engine.frame; }
-		WWW(string url, int version) : this(url) { this.version = version; }
+		// A bundle that is not in the cache yet takes about one second of game time to download.
+		WWW(string url, int version) : this(url) { this.version = version; seconds = Caching.cache.ContainsKey((url, version)) ? 0 : 1; }
 		public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url, version);
 
 		public bool isDone { get { Finish(); return finished; } }
-		public float progress => isDone ? 1 : 0;
+		public float progress => isDone ? 1 : seconds > 0 ? Mathf.Clamp01((Time.time - createdTime) / seconds) : 0;
 		public string error { get { Finish(); return _error; } }
 		public string text => isDone && data != null ? Encoding.UTF8.GetString(data) : "";
 		public Texture2D texture => isDone && data != null ? (Texture2D)Resources.Asset(Path.GetFileNameWithoutExtension(Local), data, true) : null;
@@ -81,7 +83,7 @@ namespace UnityEngine
 
 		void Finish()
 		{
-			if (finished || Engine.frame <= createdFrame) return;
+			if (finished || Engine.frame <= createdFrame || Engine.Internet && Time.time - createdTime < seconds) return;
 			finished = true;
 			if (version >= 0 && Caching.cache.TryGetValue((url, version), out bundle)) return;
 			bool local = url.StartsWith("file:") || Path.IsPathRooted(url);
