@@ -17,7 +17,6 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Reset = args.Contains("reset");
 		args = args.Where(a => a != "reset").ToArray();
 		if (args.Length > 0) Letter = args[0];

@@ -307,7 +307,9 @@ public class AprendizajeMalaria : MonoBehaviour {
 	/// hidden first so they do not carry into the next step.
 	/// </summary>
 	IEnumerator nextStateWithDelay(){
+		int stateTapped = state;
 		yield return new WaitForSeconds (1f);
+		if (state != stateTapped) yield break;
 
 		textAcierto.gameObject.SetActive (false);
 		textError.gameObject.SetActive (false);

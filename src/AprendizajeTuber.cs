@@ -288,8 +288,8 @@ public class AprendizajeTuber : MonoBehaviour {
 
 	public void haElegidoBacilo() {
 		if (isBacilo) {
-			// Started by name; nextStateWithDelay waits 1 second, then advances once per call, so
-			// repeated correct taps within that second each advance a state.
+			// Started by name; nextStateWithDelay waits 1 second, then advances once, so repeated
+			// correct taps within that second advance a single state.
 			StartCoroutine("nextStateWithDelay");
 			StartCoroutine(fadeIn(imgBien));
 		} else {
@@ -380,7 +380,9 @@ public class AprendizajeTuber : MonoBehaviour {
 
 	IEnumerator nextStateWithDelay()
 	{
+		int stateTapped = state;
 		yield return new WaitForSeconds(1);
+		if (state != stateTapped) yield break;
 		textAcierto.gameObject.SetActive(false);
 		textError.gameObject.SetActive(false);
 		textAcierto_fase4.gameObject.SetActive(false);

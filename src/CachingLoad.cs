@@ -190,8 +190,7 @@ public class CachingLoad : MonoBehaviour
 									//get the bundle
 									AssetBundle bundle = null;
 									
-									// If the read throws, bundle stays null, so the null check
-									// below also ends the coroutine.
+									// If the read throws, the error is shown and the coroutine ends.
 									try
 									{
 												bundle = _www.assetBundle;
@@ -199,6 +198,7 @@ public class CachingLoad : MonoBehaviour
 									catch
 									{
 												StartCoroutine("DisplayError");
+												yield break;
 									}
 									
 
@@ -234,6 +234,7 @@ public class CachingLoad : MonoBehaviour
 									}
 									catch
 									{
+												bundle.Unload(false);
 												StartCoroutine("DisplayError");
 												yield break;
 									}
@@ -263,6 +264,7 @@ public class CachingLoad : MonoBehaviour
 
 									
 									 downloading = false;
+									 _www = null;
 						}
 			}
 			
@@ -298,6 +300,11 @@ public class CachingLoad : MonoBehaviour
 
 						downloading = false;
 						showProgress = false;
+						_www = null;
+						if(porcentajeLoading != null)
+						{
+									porcentajeLoading.gameObject.SetActive(false);
+						}
 
 						
 						//si esta desplegada la ventana... 
@@ -325,8 +332,8 @@ public class CachingLoad : MonoBehaviour
 
 			public float getProgressDownloading()
 			{
-						// Returns 0 before any download and after an error. Otherwise it returns
-						// the WWW progress, from 0 to 1.
+						// Returns 0 when no download is running. Otherwise it returns the WWW
+						// progress, from 0 to 1.
 						if (_www==null || !string.IsNullOrEmpty(_www.error))
 						{
 									return 0.0f;

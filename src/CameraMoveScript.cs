@@ -24,8 +24,9 @@ public class CameraMoveScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		print(fackeSpeedTime);
-		// Holding the mouse or touch during a pan runs the whole game at half speed, and releasing
-		// restores normal time. The 0.3 floor never triggers because 0.5 was just assigned.
+		// Holding the mouse or touch during a pan runs the whole game at half speed, and releasing,
+		// even after the pan, restores normal time. The 0.3 floor never triggers because 0.5 was just
+		// assigned.
 		if(STATE == 1){
 			if (Input.GetMouseButtonDown(0)) {
 				fackeSpeedTime = 0.5f;
@@ -34,10 +35,10 @@ public class CameraMoveScript : MonoBehaviour {
 				}
 				Time.timeScale = fackeSpeedTime;
 			}
-			if (Input.GetMouseButtonUp(0)) {
-				fackeSpeedTime = 1;
-				Time.timeScale = fackeSpeedTime;
-			}
+		}
+		if (Input.GetMouseButtonUp(0)) {
+			fackeSpeedTime = 1;
+			Time.timeScale = fackeSpeedTime;
 		}
 	}
 	/// <summary>
@@ -70,7 +71,7 @@ public class CameraMoveScript : MonoBehaviour {
 		HOTween.To(transform, speed, param);
 	}
 	/// <summary>
-	/// The tour is over, so touches stop changing the time scale and the option buttons come back.
+	/// The tour is over, so presses stop slowing time and the option buttons come back.
 	/// </summary>
 	void cameraDone(){
 		STATE = 0;

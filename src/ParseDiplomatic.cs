@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic; 
+using System.Globalization;
 using System.Threading.Tasks;
 using Parse;
 
@@ -55,7 +56,7 @@ public class ParseDiplomatic : MonoBehaviour {
 			// Example: [{"x":3,"y":4,"n":1},{"x":5,"y":6,"n":2}].
 			matrix+=
 				
-				"{"+'"'+"x"+'"'+":"+((Circulo)c).x+","+'"'+"y"+'"'+":"+((Circulo)c).y+",\"n\":"+c.numParasites+"}";
+				"{"+'"'+"x"+'"'+":"+((Circulo)c).x.ToString(CultureInfo.InvariantCulture)+","+'"'+"y"+'"'+":"+((Circulo)c).y.ToString(CultureInfo.InvariantCulture)+",\"n\":"+c.numParasites+"}";
 			if((i+1)<numParasitos2Send)
 			{
 				matrix+=",";

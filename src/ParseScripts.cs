@@ -17,7 +17,7 @@ public class ParseScripts : MonoBehaviour
 		
 		aa=installation.Get<string>("unityId");
 		// The response text is stored with "__" appended, and the save is not awaited.
-		installation.Add("IP",www.text+"__");
+		installation["IP"] = www.text+"__";
 		installation.SaveAsync();
 		
 	}

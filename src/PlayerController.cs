@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.SceneManagement;
 using Firebase;
 using Holoville.HOTween;
@@ -250,7 +251,7 @@ public class PlayerController : MonoBehaviour {
 					posBotones2[i].GetComponent<Button>().interactable = true;
 				}
 			}
-		}else if(boton_guarrato.activeSelf || boton_insuficiente){ // Si se habia pulsado en nada en concreto, entonces desactivamos todos los botones activos
+		}else if(boton_guarrato.activeSelf || boton_insuficiente.activeSelf){ // Si se habia pulsado en nada en concreto, entonces desactivamos todos los botones activos
 			PieMenu.SetActive(false);
 			quitarMsgGuarrato_Insuficiente();
 		}
@@ -329,8 +330,8 @@ public class PlayerController : MonoBehaviour {
 
 		for (int i = 0; i < puntos.Count; i++) {
 			parasitos.Add (new Circulo(
-				new Vector2(float.Parse(puntos[i]["x"]),float.Parse(puntos[i]["y"])),
-				float.Parse(puntos[i]["r"]),
+				new Vector2(float.Parse(puntos[i]["x"], CultureInfo.InvariantCulture),float.Parse(puntos[i]["y"], CultureInfo.InvariantCulture)),
+				float.Parse(puntos[i]["r"], CultureInfo.InvariantCulture),
 				int.Parse(puntos[i]["n"])
 				));
 		}
@@ -954,7 +955,7 @@ public class PlayerController : MonoBehaviour {
 			if (posRadiosSuperiorActual.y < posRadiosSuperiorReal.y) {
 				return -0.01f;
 			} else {
-				if (Mathf.Abs(posRadiosSuperiorActual.y - posRadiosSuperiorReal.y) >= 1) {
+				if (Mathf.Abs(posRadiosSuperiorActual.y - posRadiosSuperiorReal.y) <= 1) {
 					return 0;
 				}
 				return 0.01f;

@@ -73,12 +73,19 @@ public class WWWCalls : MonoBehaviour{
 		dictparam.Add("lang",Camera.main.GetComponent<LocalizationLanguage>().lang);
 
 		var task = ParseCloud.CallFunctionAsync<string>("dameMensaje", dictparam);
-		while (!task.IsCompleted || (task.IsCanceled || task.IsFaulted)) {
+		while (!task.IsCompleted) {
 			yield return null;
 		}
-		if (!task.IsCompleted) {
+		if (task.IsCanceled || task.IsFaulted) {
 			yield return new WaitForSeconds( Random.Range(0f,0.5f));
 			task = ParseCloud.CallFunctionAsync<string>("dameMensaje", dictparam);
+			while (!task.IsCompleted) {
+				yield return null;
+			}
+			if (!task.IsCanceled && !task.IsFaulted) {
+				PlayerPrefs.SetString("frase",task.Result);
+			}
+			guiController.gettingMsgInProgress = false;
 		} else {
 			PlayerPrefs.SetString("frase",task.Result);
 			guiController.gettingMsgInProgress = false;
@@ -266,6 +273,7 @@ public class WWWCalls : MonoBehaviour{
 						{
 							Debug.Log("Error al descargar img de sample");
 							Debug.Log(img.error);
+							img.Dispose();
 			  				continue;
 				  
 						}
@@ -344,6 +352,7 @@ public class WWWCalls : MonoBehaviour{
 				if (string.IsNullOrEmpty (mascara.error)){
 					playerController.Analizar (mascara.text);
 				}
+				mascara.Dispose();
 			}
 		}
 

@@ -120,9 +120,9 @@ public class musicaOnOff_behaviour : MonoBehaviour {
 		Camera.main.GetComponent<AudioSource>().Stop();
 		PlayerPrefs.SetInt("song",song);
 		
-		t1.Kill();
-		t2.Kill();
-		t3.Kill();
+		t1?.Kill();
+		t2?.Kill();
+		t3?.Kill();
 		
 	}
 

@@ -41,10 +41,6 @@ namespace Parse
 			return fields.TryGetValue(key, out v) ? (T)v : default(T);
 		}
 
-		public void Add(string key, object value) {
-			fields[key] = value;
-		}
-
 		public Task SaveAsync() {
 			if (!Engine.Internet) {
 				return Task.FromException(new Exception("The Internet connection appears to be offline."));

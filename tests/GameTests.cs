@@ -122,6 +122,20 @@ public class GameTests
 		// The phrase fetched in the first game shows in the next.
 		Assert.Contains("server: dameMensaje version=40 lang=English", Tuber.Value);
 		Assert.Contains("TextoFrase pos (960, 60, 0) text \"Players have sent 0 sets of taps with 0 taps in all\"", Tuber.Value.After("show"));
+		// Offline when the game starts: the phrase is asked for again once.
+		string offline = Play.Run("M", "wait 2", "internet off", "load malariaspot1", "wait 0.05", "internet on", "wait 1", "prefs").After("internet on");
+		Assert.Contains("server: dameMensaje version=40 lang=English", offline);
+		Assert.Contains("pref frase = Players have sent", offline);
+	}
+
+	[Fact]
+	public void ADeviceWithADecimalCommaReadsTheMaskAndSendsTheTapsWithDots()
+	{
+		string o = Play.RunIn("es_ES.UTF-8", null, "M", Tutorial.Take(3).Concat(new[] { "tap Plane 0.1 0.1" }).Concat(Tutorial.Skip(3))
+			.Concat(new[] { "wait 3", "tap Plane 0.6 0.6", "press BotonOK", "wait 1" }).ToArray());
+		// The tutorial mask's second circle has a radius of 30.5, so the corner is empty.
+		Assert.Equal(new[] { "fallo", "acierto", "acierto", "acierto", "acierto" }, Sounds(o));
+		Assert.Contains("clicks=[{\"x\":240.00002,\"y\":180,\"n\":88}]", o);
 	}
 
 	[Fact]

@@ -9,7 +9,10 @@ public static class Play
 	public static string Run(string args, params string[] commands) => RunWith(null, args, commands);
 
 	/// <summary>With the game server stand-in's current version set to serverVersion.</summary>
-	public static string RunWith(string serverVersion, string args, params string[] commands)
+	public static string RunWith(string serverVersion, string args, params string[] commands) => RunIn("C.UTF-8", serverVersion, args, commands);
+
+	/// <summary>On a device whose locale is locale.</summary>
+	public static string RunIn(string locale, string serverVersion, string args, params string[] commands)
 	{
 		var start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Example.dll") + " " + args)
 		{
@@ -17,6 +20,7 @@ public static class Play
 			WorkingDirectory = System.AppContext.BaseDirectory
 		};
 		if (serverVersion != null) start.Environment["GAME_SERVER_VERSION"] = serverVersion;
+		start.Environment["LC_ALL"] = locale;
 		using Process p = Process.Start(start);
 		foreach (string c in commands.Append("quit")) p.StandardInput.WriteLine(c);
 		p.StandardInput.Close();

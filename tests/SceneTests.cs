@@ -56,7 +56,8 @@ public class SceneTests
 	{
 		string o = Play.Run("M", "wait 2", "load sampleTour", "wait 0.1", "show", "wait 1.5", "show \"Main Camera\"",
 			"press botonOpcion", "wait 0.5", "down 500 500", "wait 0.5", "up", "show botones", "wait 0.6", "show",
-			"press botonOpcion", "wait 1.6", "show \"Main Camera\"", "press botonOpcion", "wait 0.1", "show \"Main Camera\"");
+			"press botonOpcion", "wait 1.6", "show \"Main Camera\"", "press botonOpcion", "wait 0.1", "show \"Main Camera\"",
+			"down 500 500", "wait 2", "up", "wait 0.1");
 		Assert.Contains("Main Camera [MainCamera] pos (-2.17, 2, -10)", o.Of("show", 0));
 		Assert.DoesNotContain("botones", o.Of("show", 0));
 		Assert.Contains("pos (2.5, 2, -10)", o.Of("show \"Main Camera\"", 0));
@@ -67,6 +68,8 @@ public class SceneTests
 		Assert.Contains("botonOpcion pos (960, 100, 0) button", o.Of("show", 1));
 		Assert.Contains("pos (2.5, -2, -10)", o.Of("show \"Main Camera\"", 1));
 		Assert.Contains("pos (-2.17, 2, -10)", o.Of("show \"Main Camera\"", 2));
+		// Held past the pan's end: the release still restores normal time.
+		Assert.Contains("log: 1 (x3)", o.Of("wait 0.1", 2));
 	}
 
 	[Fact]
