@@ -146,12 +146,12 @@ public static class Program
 				case SpriteRenderer x: s += " sprite " + (x.sprite != null ? x.sprite.name : "none"); break;
 				case Renderer x when x.sharedMaterial != null:
 					Material mat = x.sharedMaterial;
-					s += " material " + mat.name + (mat.color.a != 1 ? " alpha " + mat.color.a.ToString("0.##") : "");
-					if (mat.color.r != 1 || mat.color.g != 1 || mat.color.b != 1) s += " color " + string.Join(",", new[] { mat.color.r, mat.color.g, mat.color.b }.Select(f => f.ToString("0.##")));
+					s += " material " + mat.name + (mat.color.a != 1 ? " alpha " + mat.color.a.ToString("0.##", CultureInfo.InvariantCulture) : "");
+					if (mat.color.r != 1 || mat.color.g != 1 || mat.color.b != 1) s += " color " + string.Join(",", new[] { mat.color.r, mat.color.g, mat.color.b }.Select(f => f.ToString("0.##", CultureInfo.InvariantCulture)));
 					if (mat.mainTexture is Texture2D tex) s += " texture " + tex.name + " " + tex.width + "x" + tex.height + (tex.drawnPixels > 0 ? " drawn " + tex.drawnPixels + "px" : "");
 					break;
 				case Button x: s += x.interactable ? " button" : " button (not interactable)"; break;
-				case Camera x: s += " camera size " + x.orthographicSize.ToString("0.###"); break;
+				case Camera x: s += " camera size " + x.orthographicSize.ToString("0.###", CultureInfo.InvariantCulture); break;
 				case MonoBehaviour x: s += " +" + x.GetType().Name; break;
 			}
 		Engine.Say(s);
