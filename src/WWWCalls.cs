@@ -46,8 +46,7 @@ public class WWWCalls : MonoBehaviour{
 	}
 
 	public void mandarScore(string name, string email, string team){
-		IEnumerator coroutine = coroutineMandarScore(name, email, team);
-		StartCoroutine(coroutine);
+		StartCoroutine(coroutineMandarScore(name, email, team));
 	}
 
 	public void elegirMuestra(){
@@ -55,8 +54,7 @@ public class WWWCalls : MonoBehaviour{
 	}
 
 	/// <summary>
-	/// If the request fails the loop keeps waiting, because a faulted task also counts as
-	/// completed. The retry branch is reached only if the task never completes.
+	/// A failed or cancelled request is tried once more after a random delay of up to 0.5 s.
 	/// </summary>
 	IEnumerator coroutineDevolverMensaje(){//coroutine que mostrara el msg de feedback
 		guiController.gettingMsgInProgress = true;
@@ -126,8 +124,8 @@ public class WWWCalls : MonoBehaviour{
 			// receives as yaVistas so it can skip repeats.
 			PlayerPrefs.SetString(key_ids_muestras_entrenamiento_hasta_ahora, old + guiController.codigoMuestra + ",");
 		}else{
-			string old2 =  PlayerPrefs.GetString(key_ids_muestras_desconocidas_hasta_ahora, string.Empty);
-			PlayerPrefs.SetString(key_ids_muestras_desconocidas_hasta_ahora, old2 + guiController.codigoMuestra + ",");
+			string old =  PlayerPrefs.GetString(key_ids_muestras_desconocidas_hasta_ahora, string.Empty);
+			PlayerPrefs.SetString(key_ids_muestras_desconocidas_hasta_ahora, old + guiController.codigoMuestra + ",");
 		}
 		GameObject c = Instantiate(ParseDimplomatic) as GameObject;
 		c.GetComponent<ParseDiplomatic>().StartDiplomatics(playerController.puntosParasitos, playerController.puntosParasitos.Count, guiController.codigoMuestra, guiController.level, guiController.metaLevel);
@@ -151,26 +149,23 @@ public class WWWCalls : MonoBehaviour{
 		}else{
 			//CHECK IF EDU
 			if(playerController.esEDU){
-				float contTiempo3 = Time.time;	
+				float contTiempo = Time.time;	
 				guiController.codigoMuestra = edu_cont4samples.ToString();
 				guiController.plano.GetComponent<Renderer>().material.color = Color.white;
 				while(EDU_assetbundle.GetComponent<CachingLoad>().texturesEDU.Length == 0){
 					yield return new WaitForSeconds(1);
 				}
 				// Enforces at least one second between the request and showing the EDU sample.
-				if((Time.time - contTiempo3) <= 1){
-					yield return new WaitForSeconds(1-(Time.time -contTiempo3));
+				if((Time.time - contTiempo) <= 1){
+					yield return new WaitForSeconds(1-(Time.time -contTiempo));
 				}
 				
-				Texture2D tex2 = EDU_assetbundle.GetComponent<CachingLoad>().texturesEDU[edu_cont4samples];
+				Texture2D texturaEDU = EDU_assetbundle.GetComponent<CachingLoad>().texturesEDU[edu_cont4samples];
 				guiController.plano.GetComponent<Renderer>().material.color = Color.white;//Input
-				guiController.plano.GetComponent<Renderer>().material.mainTexture = tex2;
-
-				guiController.plano.GetComponent<Renderer>().material.color = Color.white;//Input
-				guiController.plano.GetComponent<Renderer>().material.mainTexture = tex2;
+				guiController.plano.GetComponent<Renderer>().material.mainTexture = texturaEDU;
 				// Width over height, for example 1600x1200 gives 1.333, which widens the plane.
 				// Any non-zero texture height gives a non-zero ratio.
-				aspectoRatio_picture = tex2.width * 1.0f / tex2.height;
+				aspectoRatio_picture = texturaEDU.width * 1.0f / texturaEDU.height;
 				if(aspectoRatio_picture == 0){
 					aspectoRatio_picture = 1;
 				}
@@ -181,13 +176,13 @@ public class WWWCalls : MonoBehaviour{
 				// the counter, so the next call uses the following sample.
 				StartCoroutine(cargarMascara("EDU"));
 				guiController.plano.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-				guiController.plano.GetComponent<Zoom>().Setup(tex2.width, tex2.height);
+				guiController.plano.GetComponent<Zoom>().Setup(texturaEDU.width, texturaEDU.height);
 				
 			}else{
 				if(texture!= null){
 					DestroyImmediate(texture,true);
 				}
-				float contTiempo2 = Time.time;			
+				float contTiempo = Time.time;			
 				
 				guiController.codigoMuestra = "-1";
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
@@ -207,12 +202,12 @@ public class WWWCalls : MonoBehaviour{
 				string[] resultado_img = null;
 				
 				while (resultado_img == null) {
-					int waitCytCell = 0;
+					int waitCount = 0;
 					// Polls every 0.5 s up to 401 times, about 200 s, before starting a fresh
 					// request.
-					while ((!task.IsCompleted && (!task.IsCanceled && (!task.IsFaulted && waitCytCell <= 400)))) {//should wait almost eternally
+					while ((!task.IsCompleted && (!task.IsCanceled && (!task.IsFaulted && waitCount <= 400)))) {//should wait almost eternally
 						yield return new WaitForSeconds(0.5f);
-						waitCytCell++;
+						waitCount++;
 					}
 					if (!task.IsCompleted) {
 						keepWaiting = true;
@@ -316,8 +311,8 @@ public class WWWCalls : MonoBehaviour{
 				}
 				// Keeps the loading screen up for at least three seconds from the start of the
 				// request.
-				if((Time.time - contTiempo2) <= 3){
-					yield return new WaitForSeconds(3-(Time.time -contTiempo2));
+				if((Time.time - contTiempo) <= 3){
+					yield return new WaitForSeconds(3-(Time.time -contTiempo));
 				}
 			}
 		}
@@ -340,13 +335,12 @@ public class WWWCalls : MonoBehaviour{
 			playerController.Analizar(mascara.text);
 		}else{
 			if(mascaraUrl == "EDU"){
-				TextAsset mascara2 = EDU_assetbundle.GetComponent<CachingLoad>().masksEDU[edu_cont4samples];
+				TextAsset mascara = EDU_assetbundle.GetComponent<CachingLoad>().masksEDU[edu_cont4samples];
 				edu_cont4samples = (edu_cont4samples + 1) % EDU_assetbundle.GetComponent<CachingLoad>().masksEDU.Length;
 				
-				playerController.Analizar(mascara2.text);
+				playerController.Analizar(mascara.text);
 			}else{
-				WWW mascara = null;
-				mascara = new WWW (mascaraUrl);
+				WWW mascara = new WWW (mascaraUrl);
 				yield return mascara;
 				// A failed mask download is ignored and leaves the parasite lists empty.
 				if (string.IsNullOrEmpty (mascara.error)){
