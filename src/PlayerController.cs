@@ -144,8 +144,8 @@ public class PlayerController : MonoBehaviour {
 		posBotones = new Rect[skillMax];
 		showPieMenu = false;
 		removePieMenu = false;
-		iconPieMenuSize =new Vector3(1,1,1) * (float)Screen.height / iconPieMenuSizeProportion;
-		offsetPieMenu =new Vector3(1,1,1) * (float)Screen.height / offsetProportion;
+		iconPieMenuSize =new Vector3(1,1,1) * Screen.height / iconPieMenuSizeProportion;
+		offsetPieMenu =new Vector3(1,1,1) * Screen.height / offsetProportion;
 		posBotones2 = new GameObject[skillMax + 1];
 		posBotones2[0] = botonGrupo1;
 		posBotones2[1] = botonGrupo2_4;
@@ -204,7 +204,7 @@ public class PlayerController : MonoBehaviour {
 			// began, so drags and pans never place marks; the middle mouse button skips those
 			// checks.
 			if (Input.GetMouseButtonDown (2) || ((Input.touchCount == 1) && (Input.GetTouch (0).phase  == TouchPhase.Ended) && (!showPieMenu) && (!AUTO_move) && ((Time.time - tiempoInicio) <= 0.3f)
-			    && (Vector3.Distance ((Vector3)hit_position, (Vector3)Input.GetTouch (0).position) <= 30))){ 
+			    && (Vector3.Distance (hit_position, Input.GetTouch (0).position) <= 30))){ 
 				Ray r = Camera.main.ScreenPointToRay(Input.mousePosition);
 					// On unknown samples, tapping an existing mark removes it and returns, so the
 					// same tap never also places a new mark.
@@ -371,7 +371,6 @@ public class PlayerController : MonoBehaviour {
 		// 512. Circle centres and radii are stored in these pixel units.
 		Vector2 click = new Vector2 (infoHit.textureCoord.x * texturaPlano.width, infoHit.textureCoord.y * texturaPlano.height);
 		GameObject virusClone=null;
-		float tiempoAAccumular = 0;
 		//------- Esta parte crea la muestra en el Plane
 		GameObject prefabReferenceSize = null;
 		Circulo circulo=null;
@@ -387,7 +386,6 @@ public class PlayerController : MonoBehaviour {
 
 				Camera.main.GetComponent<AudioSource> ().PlayOneShot (acierto, volumen);
 				clicks++; // incrementa el num de parasitos sacados del contador total
-				tiempoAAccumular = 0.1f;
 
 				// A hit circle is tagged with code 77 for the database. A miss stores -77 in the
 				// last argument, so hits and misses can be told apart.
@@ -396,7 +394,7 @@ public class PlayerController : MonoBehaviour {
 				if (guiController.typeOfGame == "T") {
 					// Radius in pixels divided by the Zoom referenceSize, doubled to give a
 					// diameter scale.
-					float r = 2 * (float)circulo.radio / plano.GetComponent<Zoom> ().referenceSize;
+					float r = 2 * circulo.radio / plano.GetComponent<Zoom> ().referenceSize;
 					prefabReferenceSize = Instantiate (circuloRadio, new Vector3 (posicion.x, posicion.y, Camera.main.transform.position.z+10), Quaternion.identity) as GameObject;
 					prefabReferenceSize.transform.localScale = new Vector3 (r,r,r);
 					virusClone.transform.localScale = new Vector3 (factorTamanoIcono_respectoPlano, factorTamanoIcono_respectoPlano, factorTamanoIcono_respectoPlano);
@@ -448,7 +446,7 @@ public class PlayerController : MonoBehaviour {
 		virusClone.transform.position = new Vector3 (
 			virusClone.transform.position.x,
 			virusClone.transform.position.y,
-			planeWithSample.transform.transform.position.z - 10);
+			planeWithSample.transform.position.z - 10);
 
 		if (prefabReferenceSize != null) {
 			prefabReferenceSize.transform.parent = padre.transform;
@@ -458,14 +456,12 @@ public class PlayerController : MonoBehaviour {
 			prefabReferenceSize.transform.position = new Vector3 (
 				prefabReferenceSize.transform.position.x,
 				prefabReferenceSize.transform.position.y,
-				planeWithSample.transform.transform.position.z -9);
+				planeWithSample.transform.position.z -9);
 		}
 
 
 
-		Quaternion rotation = Quaternion.identity;
-		rotation.eulerAngles = new Vector3 (0,0,0);
-		virusClone.transform.rotation = rotation;
+		virusClone.transform.rotation = Quaternion.identity;
 	}
 
 	/// <summary>
@@ -504,7 +500,6 @@ public class PlayerController : MonoBehaviour {
 		// tap has gone through findCenterOfCircle.
 		Circulo nuevo = new Circulo (new Vector2 (infoHit.textureCoord.x * texturaPlano.width, infoHit.textureCoord.y * texturaPlano.height), -1, numP );
 		GameObject virusClone=null;
-		float tiempoAAccumular = 0;
 
 		//------- Esta parte crea la muestra en el Plane
 		GameObject prefabReferenceSize = null;
@@ -512,7 +507,7 @@ public class PlayerController : MonoBehaviour {
 			// Checks against coordinatesMouseClick from the tap that opened the menu, not the
 			// current pointer position.
 			if (hayParasito (coordinatesMouseClick, numP)) {
-				virusClone = Instantiate (virusCorrecto, new Vector3 (pos2CenterCamera.x, pos2CenterCamera.y, planeWithSample.transform.transform.position.z - 10), Quaternion.identity) as GameObject;
+				virusClone = Instantiate (virusCorrecto, new Vector3 (pos2CenterCamera.x, pos2CenterCamera.y, planeWithSample.transform.position.z - 10), Quaternion.identity) as GameObject;
 				virusClone.transform.localScale = new Vector3 (factorTamanoIcono_respectoPlano, factorTamanoIcono_respectoPlano, factorTamanoIcono_respectoPlano);
 				GetComponent<GUIController>().penalizaTiempo(PENALIZACION_TIEMPO_POR_ACIERTO);
 				if (GetComponent<GUIController> ().primeraVez == 1) {
@@ -521,14 +516,13 @@ public class PlayerController : MonoBehaviour {
 
 				Camera.main.GetComponent<AudioSource> ().PlayOneShot (this.acierto, volumen);
 				clicks++; // incrementa el num de parasitos sacados del contador total
-				tiempoAAccumular = 0.1f;
 				acierto = true;
 
 
 					// The reference circle uses the radius of the circle chosen when the tap was
 					// made, in the same pixel-to-scale units as above.
 					float r = 2*circuloSeleccionado.radio / plano.GetComponent<Zoom> ().referenceSize;
-					prefabReferenceSize = Instantiate (circuloRadio, new Vector3 (pos2CenterCamera.x, pos2CenterCamera.y, planeWithSample.transform.transform.position.z - 9), Quaternion.identity) as GameObject;
+					prefabReferenceSize = Instantiate (circuloRadio, new Vector3 (pos2CenterCamera.x, pos2CenterCamera.y, planeWithSample.transform.position.z - 9), Quaternion.identity) as GameObject;
 					prefabReferenceSize.transform.localScale = new Vector3 (r,r,r);
 				
 				puntosParasitos.Add (nuevo);
@@ -539,7 +533,7 @@ public class PlayerController : MonoBehaviour {
 					virusClone = Instantiate (virusError, 
 						new Vector3 (infoHit.point.x, 
 							infoHit.point.y, 
-							planeWithSample.transform.transform.position.z - 10), Quaternion.identity) as GameObject;
+							planeWithSample.transform.position.z - 10), Quaternion.identity) as GameObject;
 				}
 				GetComponent<GUIController>().penalizaTiempo(PENALIZACION_TIEMPO_POR_FALLO);
 				Camera.main.GetComponent<AudioSource> ().PlayOneShot (fallo, volumen);
@@ -554,7 +548,7 @@ public class PlayerController : MonoBehaviour {
 			virusClone = Instantiate (virusIncognita, 
 				new Vector3 (infoHit.point.x, 
 					infoHit.point.y, 
-					planeWithSample.transform.transform.position.z - 10), Quaternion.identity) as GameObject;
+					planeWithSample.transform.position.z - 10), Quaternion.identity) as GameObject;
 			Camera.main.GetComponent<AudioSource> ().PlayOneShot (this.acierto, volumen);
 
 			float r = 2 * parent4PinchZoom.transform.localScale.x * factorScaleUnknownIcon4Fase4 / plano.GetComponent<Zoom> ().referenceSize;
@@ -599,7 +593,7 @@ public class PlayerController : MonoBehaviour {
 		virusClone.transform.position = new Vector3 (
 			virusClone.transform.position.x,
 			virusClone.transform.position.y,
-			planeWithSample.transform.transform.position.z - 10);
+			planeWithSample.transform.position.z - 10);
 		
 		if (prefabReferenceSize != null) {
 			prefabReferenceSize.transform.parent = padre.transform;
@@ -609,13 +603,11 @@ public class PlayerController : MonoBehaviour {
 			prefabReferenceSize.transform.position = new Vector3 (
 				prefabReferenceSize.transform.position.x,
 				prefabReferenceSize.transform.position.y,
-			planeWithSample.transform.transform.position.z -9);
+			planeWithSample.transform.position.z -9);
 
 		}
 
-		Quaternion rotation = Quaternion.identity;
-		rotation.eulerAngles = new Vector3 (0,0,0);
-		virusClone.transform.rotation = rotation;
+		virusClone.transform.rotation = Quaternion.identity;
 		return acierto;
 	}
 
@@ -738,13 +730,11 @@ public class PlayerController : MonoBehaviour {
 				queBotonesMostrar = 1;
 			}
 			
-			Vector2 dif = new Vector2 (infoHit.point.x * circuloSeleccionado.centro.x / coordinatesMouseClick.x, infoHit.point.y * circuloSeleccionado.centro.y / coordinatesMouseClick.y);
-			Vector3 plano = plano1_1.transform.position - plano0_0.transform.position; // Diferencia en posicion entre el plano limite superior y inferior del plano
-			Vector3 centro = new Vector3 (texturaPlano.width / 2, texturaPlano.height / 2, 0);
+			Vector3 diferenciaEsquinas = plano1_1.transform.position - plano0_0.transform.position; // Diferencia en posicion entre el plano limite superior y inferior del plano
 			// Maps a pixel linearly between the two plane corners: with corners at x = -5 and 5
 			// and a width of 1000 px, pixel 250 maps to -2.5.
-			float coordx = ((plano.x * circuloSeleccionado.centro.x) / texturaPlano.width) + plano0_0.transform.position.x;
-			float coordy = ((plano.y * circuloSeleccionado.centro.y) / texturaPlano.height) + plano0_0.transform.position.y;
+			float coordx = ((diferenciaEsquinas.x * circuloSeleccionado.centro.x) / texturaPlano.width) + plano0_0.transform.position.x;
+			float coordy = ((diferenciaEsquinas.y * circuloSeleccionado.centro.y) / texturaPlano.height) + plano0_0.transform.position.y;
 			// The camera is centred on the circle's stored centre, not on the tapped point.
 			pos2CenterCamera = new Vector3 (coordx, coordy, 0);
 			return true;
@@ -756,12 +746,9 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public Vector3 coordinatesFromTexturePixel2Global(RaycastHit infoHit, Texture2D texturaPlano, Vector2 centro){
-		Vector2 coordinatesMouseClick = new Vector2 (infoHit.textureCoord.x * texturaPlano.width, infoHit.textureCoord.y * texturaPlano.height);
-		Vector2 dif = new Vector2 (infoHit.point.x * centro.x / coordinatesMouseClick.x, infoHit.point.y * centro.y / coordinatesMouseClick.y);
-		Vector3 plano = plano1_1.transform.position - plano0_0.transform.position; // Diferencia en posicion entre el plano limite superior y inferior del plano
-		Vector3 centro2 = new Vector3 (texturaPlano.width / 2, texturaPlano.height / 2, 0);
-		float coordx = ((plano.x * centro.x) / texturaPlano.width) + plano0_0.transform.position.x;
-		float coordy = ((plano.y * centro.y) / texturaPlano.height) + plano0_0.transform.position.y;
+		Vector3 diferenciaEsquinas = plano1_1.transform.position - plano0_0.transform.position; // Diferencia en posicion entre el plano limite superior y inferior del plano
+		float coordx = ((diferenciaEsquinas.x * centro.x) / texturaPlano.width) + plano0_0.transform.position.x;
+		float coordy = ((diferenciaEsquinas.y * centro.y) / texturaPlano.height) + plano0_0.transform.position.y;
 		return new Vector3 (coordx, coordy, 0);
 	}
 
@@ -821,13 +808,13 @@ public class PlayerController : MonoBehaviour {
 		// The tutorial takes the unknown-sample path here, which zooms to the fixed size instead
 		// of the circle radius.
 		if (esEntrenamiento) {				
-			Tweener t = HOTween.To(this.transform, tiempo, new TweenParms()
+			HOTween.To(this.transform, tiempo, new TweenParms()
 				.Prop("position", new Vector3(pos2CenterCamera.x, pos2CenterCamera.y, transform.position.z), false)
 				.Ease(EaseType.EaseInOutCubic)
 				.OnComplete(andNowZoom)
 			);
 		} else {
-			Tweener t = HOTween.To(this.transform, 1, new TweenParms()
+			HOTween.To(this.transform, 1, new TweenParms()
 				.Prop("position", new Vector3(pos2CenterCamera.x, pos2CenterCamera.y, transform.position.z), false)
 				.Ease(EaseType.EaseInOutCubic)
 				.OnComplete(andNowZoomDesconocida)
@@ -840,7 +827,7 @@ public class PlayerController : MonoBehaviour {
 		if (Vector3.Distance (transform.position, new Vector3 (pos2CenterCamera.x, pos2CenterCamera.y, transform.position.z)) <= 0.02f) {
 			tiempo = 0.2f;
 		}
-		Tweener t = HOTween.To (this.transform, tiempo, new TweenParms ()
+		HOTween.To (this.transform, tiempo, new TweenParms ()
 			.Prop ("position", new Vector3 (pos2CenterCamera.x, pos2CenterCamera.y, transform.position.z), false)
 			.Ease (EaseType.EaseInOutCubic)
 			.OnComplete (moveCamera2Pos_ended)
@@ -874,7 +861,7 @@ public class PlayerController : MonoBehaviour {
 			return; // Si estamos en la fase 1 o 2 no tenemos que hacer el zoom out porque nunca es visible el sombrero
 		}
 		// Returns to the size saved in cameraZoom just before the zoom-in.
-		Tweener t = HOTween.To(Camera.main, 0.5f, new TweenParms()
+		HOTween.To(Camera.main, 0.5f, new TweenParms()
 				.Prop("orthographicSize",cameraZoom, false)
 				.Ease(EaseType.EaseInOutCubic)
 				.OnComplete(cameraSizeBack2Normal_ended)
@@ -884,7 +871,7 @@ public class PlayerController : MonoBehaviour {
 
 	IEnumerator autoZoom(){
 		float final_factor_zoom = .1f;
-		Vector3 scale = new Vector3(plano.transform.parent.transform.localScale.x+final_factor_zoom, plano.transform.parent.transform.localScale.y+final_factor_zoom, plano.transform.parent.transform.localScale.z+final_factor_zoom*Time.deltaTime);
+		Vector3 scale = new Vector3(plano.transform.parent.localScale.x+final_factor_zoom, plano.transform.parent.localScale.y+final_factor_zoom, plano.transform.parent.localScale.z+final_factor_zoom*Time.deltaTime);
 		float t = tellMeHowMuch2IncreaseThings ();
 		while(t != 0){
 			scale -= new Vector3(t,t,t);
@@ -904,7 +891,7 @@ public class PlayerController : MonoBehaviour {
 	private void botonAnimacionError(GameObject boton){
 		Camera.main.GetComponent<AudioSource> ().PlayOneShot (fallo, volumen);
 		// Eight yoyo loops of 0.1 s each shake the button for about 0.8 s.
-		Tweener t = HOTween.To(boton.GetComponent<RectTransform>(), 0.1f, new TweenParms()
+		HOTween.To(boton.GetComponent<RectTransform>(), 0.1f, new TweenParms()
 			.Prop("eulerAngles",boton.GetComponent<RectTransform>().eulerAngles+new Vector3(0,0,errorShakeOffset), false)
 			.Ease(EaseType.EaseInOutCubic)
 			.Loops(8,LoopType.Yoyo)
@@ -1033,7 +1020,7 @@ public class PlayerController : MonoBehaviour {
 		texturaPlano = (Texture2D)plano.GetComponent<Renderer> ().material.mainTexture;
 		for (; index < parasitos.Count; index++) {
 			Vector2 dif = new Vector2 (infoHit.point.x * ((Circulo)parasitos [index]).centro.x / coordinatesMouseClick.x, infoHit.point.y * ((Circulo)parasitos [index]).centro.y / coordinatesMouseClick.y);
-			Vector3 plano = plano1_1.transform.position - plano0_0.transform.position; // Diferencia en posicion entre el plano limite superior y inferior del plano
+			Vector3 diferenciaEsquinas = plano1_1.transform.position - plano0_0.transform.position; // Diferencia en posicion entre el plano limite superior y inferior del plano
 			Vector3 centro = new Vector3 (texturaPlano.width / 2, texturaPlano.height / 2, 0);
 		}
 	}
