@@ -160,10 +160,10 @@ public class MenuController : MonoBehaviour
 		}
 		
 		
-		foreach(GameObject nucley in nucleosCelulas){
+		foreach(GameObject nucleo in nucleosCelulas){
 			// Reading .material gives each renderer its own material instance, so only these
 			// nuclei change colour.
-			nucley.GetComponent<Renderer>().material.color = myColor;
+			nucleo.GetComponent<Renderer>().material.color = myColor;
 		}
 
 		// Restores the EDU icon state saved by an earlier session.
@@ -199,30 +199,30 @@ public class MenuController : MonoBehaviour
 		// the first one shown.
 		todo = escenarioSettings.GetComponentsInChildren<Transform>();
 		
-		int numLayers = 8;
+		int layerCelulas = 8;
 		
-		foreach(Transform uu in todo){
-			if(uu.gameObject.layer == numLayers){
-				celulas0.Add(uu.gameObject);
-				uu.gameObject.SetActive(false);
+		foreach(Transform parte in todo){
+			if(parte.gameObject.layer == layerCelulas){
+				celulas0.Add(parte.gameObject);
+				parte.gameObject.SetActive(false);
 			}
 		}
 		
 		
 		todo = escenarioMainMenu.GetComponentsInChildren<Transform>();
 		
-		foreach(Transform uu in todo){
-			if(uu.gameObject.layer == numLayers){
-				celulas1.Add(uu.gameObject);
+		foreach(Transform parte in todo){
+			if(parte.gameObject.layer == layerCelulas){
+				celulas1.Add(parte.gameObject);
 			}
 		}
 		
 		todo = escenarioAbout.GetComponentsInChildren<Transform>();
 		
-		foreach(Transform uu in todo){
-			if(uu.gameObject.layer == numLayers){
-				celulas2.Add(uu.gameObject);
-				uu.gameObject.SetActive(false);
+		foreach(Transform parte in todo){
+			if(parte.gameObject.layer == layerCelulas){
+				celulas2.Add(parte.gameObject);
+				parte.gameObject.SetActive(false);
 			}
 		}
 
@@ -304,9 +304,9 @@ public class MenuController : MonoBehaviour
 	/// </summary>
 	private void TouchOrMouseEnded(Vector3 pos)
 	{
-		Vector3 someoneFarAway = new Vector3(pos.x,0,0) - new Vector3(startPos.x,0,0);
+		Vector3 swipe = new Vector3(pos.x,0,0) - new Vector3(startPos.x,0,0);
 		
-		float distance = someoneFarAway.magnitude;
+		float distance = swipe.magnitude;
 		
 		if(distance>minSwipeDistX)
 		{
@@ -480,27 +480,27 @@ public class MenuController : MonoBehaviour
 			switch(menu){
 			case 0:
 				anglePosition = 0;
-				foreach(GameObject uu in celulas0){
-					uu.SetActive(true);
+				foreach(GameObject celula in celulas0){
+					celula.SetActive(true);
 					// Checked here because cells of the settings screen may have no RandomMove.
-					if(uu.GetComponent<RandomMove>()){
-						uu.GetComponent<RandomMove>().startRandomMove();
+					if(celula.GetComponent<RandomMove>()){
+						celula.GetComponent<RandomMove>().startRandomMove();
 					}
 				}
 				
-				foreach(GameObject uu in celulas1){
-					uu.SetActive(false);
+				foreach(GameObject celula in celulas1){
+					celula.SetActive(false);
 				}
 				break;
 			case 1:
 				anglePosition = 90;
-				foreach(GameObject uu in celulas1){
-					uu.SetActive(true);
-					uu.GetComponent<RandomMove>().startRandomMove();
+				foreach(GameObject celula in celulas1){
+					celula.SetActive(true);
+					celula.GetComponent<RandomMove>().startRandomMove();
 				}
 				
-				foreach(GameObject uu in celulas2){
-					uu.SetActive(false);
+				foreach(GameObject celula in celulas2){
+					celula.SetActive(false);
 				}
 				break;
 			case 2:
@@ -534,24 +534,24 @@ public class MenuController : MonoBehaviour
 				break;
 			case 1:
 				anglePosition = 90;
-				foreach(GameObject uu in celulas1){
-					uu.SetActive(true);
-					uu.GetComponent<RandomMove>().startRandomMove();
+				foreach(GameObject celula in celulas1){
+					celula.SetActive(true);
+					celula.GetComponent<RandomMove>().startRandomMove();
 				}
 				
-				foreach(GameObject uu in celulas0){
-					uu.SetActive(false);
+				foreach(GameObject celula in celulas0){
+					celula.SetActive(false);
 				}
 				break;
 			case 2:
 				anglePosition = 180;
-				foreach(GameObject uu in celulas2){
-					uu.SetActive(true);
-					uu.GetComponent<RandomMove>().startRandomMove();
+				foreach(GameObject celula in celulas2){
+					celula.SetActive(true);
+					celula.GetComponent<RandomMove>().startRandomMove();
 				}
 				
-				foreach(GameObject uu in celulas1){
-					uu.SetActive(false);
+				foreach(GameObject celula in celulas1){
+					celula.SetActive(false);
 				}
 				break;
 			}
