@@ -112,7 +112,6 @@ public class CachingLoad : MonoBehaviour
 						print (":::vamos 1");
 
 						
-						typeOfGame =  typeOfGame; //"T" "M"
 
 						// Prevents a second coroutine while one is running. The flag is cleared on
 						// success or in DisplayError.

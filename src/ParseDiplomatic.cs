@@ -56,7 +56,7 @@ public class ParseDiplomatic : MonoBehaviour {
 			// Example: [{"x":3,"y":4,"n":1},{"x":5,"y":6,"n":2}].
 			matrix+=
 				
-				"{"+'"'+"x"+'"'+":"+((Circulo)c).x.ToString(CultureInfo.InvariantCulture)+","+'"'+"y"+'"'+":"+((Circulo)c).y.ToString(CultureInfo.InvariantCulture)+",\"n\":"+c.numParasites+"}";
+				"{"+'"'+"x"+'"'+":"+c.x.ToString(CultureInfo.InvariantCulture)+","+'"'+"y"+'"'+":"+c.y.ToString(CultureInfo.InvariantCulture)+",\"n\":"+c.numParasites+"}";
 			if((i+1)<numParasitos2Send)
 			{
 				matrix+=",";
@@ -68,7 +68,7 @@ public class ParseDiplomatic : MonoBehaviour {
 			switch(guiController.metaLevel)
 			{
 			case 1:
-				if(c.numParasites!=-77)
+				if(c.numParasites!=-PlayerController.CODIGO_BBDD_NUM_PARASITOS_CLICKS_Fases1)
 				{detected ++;}
 				break;
 			case 2:
