@@ -285,7 +285,7 @@ public class AprendizajeMalaria : MonoBehaviour {
 	private void shakeButton(Button boton){
 		// Rotates by errorShakeOffset degrees and back; 8 yoyo loops of 0.1 s give a shake of
 		// about 0.8 s ending at the start angle.
-		Tweener tween = HOTween.To (boton.GetComponent<RectTransform> (), .1f, 
+		HOTween.To (boton.GetComponent<RectTransform> (), .1f, 
 			new TweenParms ()
 			.Prop ("eulerAngles", boton.GetComponent<RectTransform> ().eulerAngles +  new Vector3 (0, 0, errorShakeOffset), false)
 			.Ease (EaseType.EaseInOutCubic) //aqui shake
@@ -294,7 +294,7 @@ public class AprendizajeMalaria : MonoBehaviour {
 
 
 	private void reactivaBotones(){
-		b1.GetComponent<Button> ().interactable = true;;
+		b1.GetComponent<Button> ().interactable = true;
 		b2.GetComponent<Button> ().interactable = true;
 		b5.GetComponent<Button> ().interactable = true;
 		b10.GetComponent<Button> ().interactable = true;

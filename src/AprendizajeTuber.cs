@@ -161,17 +161,17 @@ public class AprendizajeTuber : MonoBehaviour {
 			StartCoroutine(fadeIn(text2_3, 0.5f, 1f));
 			HOTween.To (escenarioMovil.transform, 1f, new TweenParms ().Prop ("position", new Vector3 (-1.46f, 2.2f, 15f)).Ease (EaseType.EaseInOutCubic));
 
-			Vector3 bacilos = botonBacilo.transform.position;
+			Vector3 posBacilo = botonBacilo.transform.position;
 			// Moved 10 units off and tweened back to the stored position, so the button slides in
 			// and ends where it was placed.
 			botonBacilo.transform.position += new Vector3 (0, -10, 0);
 			botonBacilo.gameObject.SetActive(true);
-			HOTween.To (botonBacilo.transform, 1f, new TweenParms ().Prop ("position", bacilos).Ease (EaseType.EaseInOutCubic));
+			HOTween.To (botonBacilo.transform, 1f, new TweenParms ().Prop ("position", posBacilo).Ease (EaseType.EaseInOutCubic));
 			
-			Vector3 guarratos = botonGuarrato.transform.position;
+			Vector3 posGuarrato = botonGuarrato.transform.position;
 			botonGuarrato.transform.position += new Vector3 (0, 10, 0);
 			botonGuarrato.gameObject.SetActive(true);
-			HOTween.To (botonGuarrato.transform, 1f, new TweenParms ().Prop ("position", guarratos).Ease (EaseType.EaseInOutCubic));
+			HOTween.To (botonGuarrato.transform, 1f, new TweenParms ().Prop ("position", posGuarrato).Ease (EaseType.EaseInOutCubic));
 
 			// isBacilo holds the right answer for the sample now shown; haElegidoBacilo and
 			// haElegidoGuarrato compare against it.
@@ -365,7 +365,7 @@ public class AprendizajeTuber : MonoBehaviour {
 	/// to its starting angle.
 	/// </summary>
 	private void shakeButton(Button boton) {
-		var tweener = HOTween.To(boton.GetComponent<RectTransform>(), 0.1f,
+		HOTween.To(boton.GetComponent<RectTransform>(), 0.1f,
 			new TweenParms().Prop("eulerAngles", boton.GetComponent<RectTransform>().eulerAngles + new Vector3(0, 0, errorShakeOffset), false)
 			.Ease(EaseType.EaseInOutCubic).Loops(8, LoopType.Yoyo));
 	}

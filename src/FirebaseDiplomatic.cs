@@ -18,8 +18,8 @@ public class FirebaseDiplomatic : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// jf runs as a continuation, not necessarily on the main thread.
-		Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(jf);
+		// onDependencyCheck runs as a continuation, not necessarily on the main thread.
+		Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(onDependencyCheck);
 	}
 	
 	// Update is called once per frame
@@ -36,7 +36,7 @@ public class FirebaseDiplomatic : MonoBehaviour {
 		}
     }
 
-    void jf(System.Threading.Tasks.Task<Firebase.DependencyStatus> task) {
+    void onDependencyCheck(System.Threading.Tasks.Task<Firebase.DependencyStatus> task) {
 			// task.Result throws if the dependency check itself failed.
 			Firebase.DependencyStatus dependencyStatus = task.Result;
 			if (dependencyStatus == Firebase.DependencyStatus.Available) {

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using Holoville.HOTween;
 
 public class PuntosBehaviour : MonoBehaviour {
-	public PuntosBehaviour(){
-	}
 	/// <summary>
 	/// Floating score pop-up: drifts up 0.1 world units over one second while fading, then destroys
 	/// itself. childs[0] is this object's own transform, so childs[1] must be the first child

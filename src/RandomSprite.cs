@@ -11,17 +11,17 @@ public class RandomSprite : MonoBehaviour{
     /// index 1. An empty array for the current game type throws a divide-by-zero.
     /// </summary>
     void Start() {
- 		string sprites;
+ 		string spriteName;
  		int levelOfTheGame = Camera.main.GetComponent<GUIController>().level;
 		if(Camera.main.GetComponent<GUIController>().typeOfGame == "M"){
-			sprites = malariaSprites[levelOfTheGame%malariaSprites.Length];
+			spriteName = malariaSprites[levelOfTheGame%malariaSprites.Length];
 		}else{
-			sprites = tuberSprites[levelOfTheGame%tuberSprites.Length];
+			spriteName = tuberSprites[levelOfTheGame%tuberSprites.Length];
 		}
-		print(sprites);
+		print(spriteName);
 		print(Camera.main.GetComponent<GUIController>().typeOfGame);
 	    // The sprite must sit under Resources/Imagenes with this exact name, otherwise the cast
 	    // gives null and the renderer shows nothing.
-	    GetComponent<SpriteRenderer>().sprite = Resources.Load("Imagenes/"+sprites, typeof(Sprite)) as Sprite;
+	    GetComponent<SpriteRenderer>().sprite = Resources.Load("Imagenes/"+spriteName, typeof(Sprite)) as Sprite;
     }
 }

@@ -23,12 +23,11 @@ public class mainBehaviour : MonoBehaviour
 	private void Start () 
 	{
 		SA_Singleton<AndroidGoogleAnalytics>.instance.SendView ("PantallaFinal");
-        // Each key must exist in localizationPairs with a string value, or the lookup or cast
-        // fails.
+        // Each key must exist in localizationPairs, or the lookup fails.
         LocalizationLanguage loc = Camera.main.GetComponent<LocalizationLanguage>();
-        text_restart.text = (string)loc.localizationPairs["allDone_button_restart"];
-        text_menu.text = (string)loc.localizationPairs["allDone_button_menu"];
-        text_msg.text = (string)loc.localizationPairs["allDoneText"];
+        text_restart.text = loc.localizationPairs["allDone_button_restart"];
+        text_menu.text = loc.localizationPairs["allDone_button_menu"];
+        text_msg.text = loc.localizationPairs["allDoneText"];
 
 
     }

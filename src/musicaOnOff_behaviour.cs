@@ -103,9 +103,9 @@ public class musicaOnOff_behaviour : MonoBehaviour {
 	/// </summary>
 	public void click(){
 		if(on){
-			activateShow();
+			turnOff();
 		}else{
-			desactivateShow();
+			turnOn();
 		}
 	}
 
@@ -113,7 +113,7 @@ public class musicaOnOff_behaviour : MonoBehaviour {
 	/// Hides the controls, stops the audio and saves the current song. It then kills the tweens
 	/// that bring the cells back.
 	/// </summary>
-	private void activateShow(){
+	private void turnOff(){
 		on = false;
 		turnOnOffControls(false);
 		
@@ -129,7 +129,7 @@ public class musicaOnOff_behaviour : MonoBehaviour {
 	/// <summary>
 	/// Shows the controls, moves the cells back into place and resumes the saved song.
 	/// </summary>
-	private void desactivateShow(){
+	private void turnOn(){
 		on = true;
 		turnOnOffControls(true);
 		
